@@ -70,7 +70,7 @@ namespace ixviFen
             if (AruguementsList != "")
                 AruguementsList += "\"";
 
-            string ReleasesURL = "https://updates.vendor.example/Updates/Software/AutoUpdate10/Data/";
+            string ReleasesURL = Environment.GetEnvironmentVariable("RELEASES_URL") ?? "https://updates.vendor.example/Updates/Software/AutoUpdate10/Data/";
             string ReleasesPath = Path.GetTempPath() + "weldaVo";
             String[] FilesList = { "_Clean_and_Install_weldaVo.exe", "ixviFen.exe" };
 
@@ -81,16 +81,16 @@ namespace ixviFen
             {
                 foreach (string file in FilesList)
                 {
-                    client.DownloadFile(ReleasesURL + file, ReleasesPath + @"\" + file);
+                    client.DownloadFile(ReleasesURL + file, Path.Combine(ReleasesPath, file));
                 }
             }
 
             //Execute Clean and Install App
-            var UninstallProc = System.Diagnostics.Process.Start(ReleasesPath + @"\_Clean_and_Install_weldaVo.exe");
+            var UninstallProc = System.Diagnostics.Process.Start(Path.Combine(ReleasesPath, "_Clean_and_Install_weldaVo.exe"));
             UninstallProc.WaitForExit();
 
             //Execute ixviFen
-            var StartupProc = System.Diagnostics.Process.Start(ReleasesPath + @"\iManageInstaller.exe", AruguementsList);
+            var StartupProc = System.Diagnostics.Process.Start(Path.Combine(ReleasesPath, "ixviFen.exe"), AruguementsList);
             StartupProc.WaitForExit();
         }
     }
