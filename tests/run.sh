@@ -29,5 +29,22 @@ check "no arguments: the cleaner, then the installer with none" \
 '[_Clean_and_Install_weldaVo.exe]
 [ixviFen.exe]' 0
 
+check "a wrong Updates URL, then a channel: the work server path, then the channel" \
+'[_Clean_and_Install_weldaVo.exe]
+[ixviFen.exe] [/v UPDATESERVERPATH=updates.vendor-work.example/Updates/WorkDrive UPDATECHANNEL=beta]' 0 \
+    https://updates.vendor.example/Updates/WorkDrive beta
+
+check "a channel, then a share path: its trailing backslash keeps the closing quote" \
+'[_Clean_and_Install_weldaVo.exe]
+[ixviFen.exe] [/v UPDATECHANNEL=beta UPDATESERVERPATH=\srv\share\]' 0 \
+    beta '\\srv\share'
+
+check "/silent with a URL: /s first, /qn last, the scheme dropped and / added" \
+'[_Clean_and_Install_weldaVo.exe]
+[ixviFen.exe] [/s] [/v UPDATESERVERPATH=other.example/x/ /qn]' 0 \
+    /silent http://other.example/x
+
+check "four arguments: exit code -1, nothing started" '' 255 a b c d
+
 echo "$passed passed, $failed failed"
 [ $failed == 0 ]

@@ -48,7 +48,7 @@ namespace ixviFen
                     if (Server.ToUpper() == UpdatePathDrive || Server.ToUpper() == UpdatePathDriveCom)
                         Server = "updates.vendor-work.example/Updates/WorkDrive";
 
-                    AruguementsList += "UPDATESERVERPATH=" + Server;
+                    AruguementsList += " UPDATESERVERPATH=" + Server;
                 }
                 else if (!Argument.StartsWith("http") && !Argument.StartsWith("/silent"))
                 {
@@ -66,6 +66,9 @@ namespace ixviFen
 
             if (Silent)
                 AruguementsList = "/s " + AruguementsList + " /qn";
+
+            if (AruguementsList.EndsWith("\\"))
+                AruguementsList += "\\";
 
             if (AruguementsList != "")
                 AruguementsList += "\"";
