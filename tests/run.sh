@@ -2,7 +2,7 @@
 # Builds ixviFen, serves the stand-ins from stubs/ on loopback, and checks exactly what each run hands them.
 cd "$(dirname "$0")/.."
 PORT=${PORT:-8731}
-dotnet build src/zalnoTec-1-5/ixviFen -nologo -v q || exit 1
+dotnet build src/ixviFen -nologo -v q || exit 1
 stubs/serve $PORT > /dev/null 2>&1 &
 trap "kill $!" EXIT
 for try in $(seq 100); do
@@ -14,7 +14,7 @@ passed=0 failed=0
 check() { # name, expected output, expected exit code, ixviFen's arguments
     local name=$1 expected=$2 code=$3 temp=$(mktemp -d) output status
     shift 3
-    output=$(RELEASES_URL=http://127.0.0.1:$PORT/ TMPDIR=$temp mono src/zalnoTec-1-5/ixviFen/bin/Debug/net48/ixviFen.exe "$@" 2>&1)
+    output=$(RELEASES_URL=http://127.0.0.1:$PORT/ TMPDIR=$temp mono src/ixviFen/bin/Debug/net48/ixviFen.exe "$@" 2>&1)
     status=$?
     rm -rf "$temp"
     if [ "$output" == "$expected" ] && [ $status == $code ]; then
