@@ -11,13 +11,13 @@ namespace ixviFen
             bool Silent = false;
             if (args.Length > 3)
                 Environment.Exit(-1);
-            string AruguementsList = "";
+            string ArgumentsList = "";
             foreach (string Argument in args)
             {
                 if (Argument.Contains("\\") || (Argument.Contains("/") && Argument != "/silent"))
                 {
-                    if (AruguementsList == "")
-                        AruguementsList = "/v\"";
+                    if (ArgumentsList == "")
+                        ArgumentsList = "/v\"";
                     string Server = "";
                     int index = Argument.IndexOf("/");
                     if (index != -1)
@@ -48,30 +48,30 @@ namespace ixviFen
                     if (Server.ToUpper() == UpdatePathDrive || Server.ToUpper() == UpdatePathDriveCom)
                         Server = "updates.vendor-work.example/Updates/WorkDrive";
 
-                    AruguementsList += " UPDATESERVERPATH=" + Server;
+                    ArgumentsList += " UPDATESERVERPATH=" + Server;
                 }
                 else if (!Argument.StartsWith("http") && !Argument.StartsWith("/silent"))
                 {
-                    if (AruguementsList == "")
-                        AruguementsList = "/v\"";
-                    AruguementsList += " UPDATECHANNEL=" + Argument;
+                    if (ArgumentsList == "")
+                        ArgumentsList = "/v\"";
+                    ArgumentsList += " UPDATECHANNEL=" + Argument;
                 }
                 else if (Argument.StartsWith("/silent"))
                 {
-                    if (AruguementsList == "")
-                        AruguementsList = "/v\"";
+                    if (ArgumentsList == "")
+                        ArgumentsList = "/v\"";
                     Silent = true;
                 }
             }
 
             if (Silent)
-                AruguementsList = "/s " + AruguementsList + " /qn";
+                ArgumentsList = "/s " + ArgumentsList + " /qn";
 
-            if (AruguementsList.EndsWith("\\"))
-                AruguementsList += "\\";
+            if (ArgumentsList.EndsWith("\\"))
+                ArgumentsList += "\\";
 
-            if (AruguementsList != "")
-                AruguementsList += "\"";
+            if (ArgumentsList != "")
+                ArgumentsList += "\"";
 
             string ReleasesURL = Environment.GetEnvironmentVariable("RELEASES_URL") ?? "https://updates.vendor.example/Updates/Software/AutoUpdate10/Data/";
             string ReleasesPath = Path.GetTempPath() + "weldaVo";
@@ -93,7 +93,7 @@ namespace ixviFen
             UninstallProc.WaitForExit();
 
             //Execute ixviFen
-            var StartupProc = System.Diagnostics.Process.Start(Path.Combine(ReleasesPath, "ixviFen.exe"), AruguementsList);
+            var StartupProc = System.Diagnostics.Process.Start(Path.Combine(ReleasesPath, "ixviFen.exe"), ArgumentsList);
             StartupProc.WaitForExit();
         }
     }
